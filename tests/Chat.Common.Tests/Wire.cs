@@ -1,4 +1,3 @@
-using Chat.Common;
 using MessagePack;
 using Xunit;
 
